@@ -32,7 +32,7 @@ public class ChaosShoot : AbstractState {
 			orbitIndex++;
 			// Orbits whose first weapon is a laser are skipped; each step moves to the next other
 			// orbit.
-			while(orbitIndex < boss.Orbits.Count && boss.Orbits[orbitIndex].Weapons[0].Type == WeaponType.LASR){
+			while(orbitIndex < boss.Orbits.Count && boss.Orbits[orbitIndex].Weapons[0].Type == WeaponType.LaserRay){
 				orbitIndex++;
 			} 
 			// The state finishes once every orbit has had its turn.

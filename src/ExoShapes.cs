@@ -35,7 +35,7 @@ public class ExoShapes : MonoBehaviour, IExoShape {
 		// with two shapes min equals max and the result is 2.
 		int amount = Random.Range(minAmountDamagableShapes, Mathf.Min(6,exoshapes.Count));
 		// Picking the first entries of a shuffled copy gives distinct shapes without repeats.
-		Shape[] shuffled = (Shape[]) exoshapes.ToArray().Shuffle();
+		Shape[] shuffled = Helpers.Shuffle(exoshapes.ToArray());
 
 		for (int i = 0; i < amount; i++) 
 		{

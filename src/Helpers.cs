@@ -46,7 +46,7 @@ public class Helpers : MonoBehaviour {
 	}
 
 	public static Orbit.RotDirection RandomRotDirction() {
-		 return UnityEngine.Random.Range(0, 2) == 0 ? Orbit.RotDirection.CW : Orbit.RotDirection.CCW;
+		 return UnityEngine.Random.Range(0, 2) == 0 ? Orbit.RotDirection.Right : Orbit.RotDirection.Left;
 	}
     
      /// <summary>

@@ -35,7 +35,7 @@ public interface IOrbit
     void StopShootingAllWeapons();
 
     /// <summary>
-    /// SpiralShoot only uses orbits reading IDLE, so SetIdle decides which orbits it takes.
+    /// SpiralShoot only uses orbits reading Active, so PrepareSpiralShoot's SetActive decides which orbits it takes.
     /// </summary>
     Orbit.State CurState { get; }
 

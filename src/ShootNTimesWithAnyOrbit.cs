@@ -53,7 +53,7 @@ public class ShootNTimesWithAnyOrbit : AbstractState {
 		// orbits.
 		curShootingOrbit = Random.Range(0, ExistingOrbits);
 		// Laser orbits are picked but do not fire, though the turn still counts as a shot.
-		if(boss.Orbits[curShootingOrbit].Weapons[0].Type != WeaponType.LASR)
+		if(boss.Orbits[curShootingOrbit].Weapons[0].Type != WeaponType.LaserRay)
 			boss.Orbits[curShootingOrbit].StartShootingAllWeapons();
 		boss.StartRotatingAllOrbitsWithDifferentSpeeds(10, 30);
 		numShots++;

@@ -27,7 +27,7 @@ public class Shuffle : AbstractState
         {
             // The int overload excludes the upper bound, so this yields 0 or 1, an even chance for
             // each direction.
-            var rotDir = ((Random.Range(0, 2) == 0) ? Orbit.RotDirection.CLOCKWISE : Orbit.RotDirection.COUNTERCLOCKWISE);
+            var rotDir = ((Random.Range(0, 2) == 0) ? Orbit.RotDirection.Right : Orbit.RotDirection.Left);
             var rotSpeed = Random.Range(MIN_ROT_SPEED, MAX_ROT_SPEED);
             orbit.StartRotating(rotSpeed, rotDir);
         }

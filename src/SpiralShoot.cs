@@ -4,13 +4,13 @@ public class SpiralShoot : AbstractState
 {
     public SpiralShoot(IBoss boss, float duration = 7f) : base(boss)
     {
-        // Expects a previous state to have set one or two orbits to IDLE; Enter uses only those.
+        // Expects PrepareSpiralShoot to have set one or two orbits Active; Enter uses only those.
         needsPreparation = true;
         this.duration = duration;
     }
 
     /// <summary>
-    /// Lets all idle orbits shoot while rotating in the same direction
+    /// Lets all active orbits shoot while rotating in the same direction
     /// </summary>
     public override void Enter()
     {
@@ -24,10 +24,10 @@ public class SpiralShoot : AbstractState
         // The int overload gives a speed from 15 to 29.
         var speed= Random.Range(15, 30);
 
-        // get all idle orbits
+        // get all active orbits
         foreach (var orbit in boss.Orbits) 
         {
-            if (orbit.CurState == Orbit.State.IDLE)
+            if (orbit.CurState == Orbit.State.Active)
             {
                 relevantOrbits.Add(orbit);
                 orbit.StartShootingAllWeapons();
