@@ -26,7 +26,7 @@ public class GetScore : MonoBehaviour {
 		score.Sort(Compair);
 		var index = 0;
 		bool duplicate = false;
-		foreach(var entry in score){
+		foreach(var entry in score.ToArray()){
 			var newEntry = GameObject.Instantiate<GameObject>(entryPrefab);
 			newEntry.transform.SetParent(panelPrefab.transform);
 			newEntry.GetComponent<RectTransform>().localScale = new Vector2(1f, 1f);
