@@ -315,19 +315,16 @@ namespace UnityEngine
 				map [c] = c is Transform && !(c is RectTransform) ? copy.transform : copy.AddComponent (c.GetType ());
 			if (!source.activeSelf) copy.SetActive (false);
 			foreach (Transform child in source.transform) {
-				GameObject childCopy = CloneObject (child.gameObject, map);
-				childCopy.transform.parent = copy.transform;
-				childCopy.transform.localScale = child.localScale;
+				CloneObject (child.gameObject, map).transform.parent = copy.transform;
 			}
 			return copy;
 		}
 
 		static void CopyFields (Component from, Component to, Dictionary<Object, Object> map)
 		{
-			bool engine = from.GetType ().Assembly == typeof (Object).Assembly;
 			for (System.Type t = from.GetType (); t != typeof (Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || !(f.IsPublic || engine) || typeof (System.Delegate).IsAssignableFrom (f.FieldType)) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !(f.IsPublic || t.Assembly == typeof (Object).Assembly) || typeof (System.Delegate).IsAssignableFrom (f.FieldType)) continue;
 					f.SetValue (to, CopyValue (f.GetValue (from), map));
 				}
 		}
