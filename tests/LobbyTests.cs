@@ -45,4 +45,35 @@ public class LobbyTests {
 		Assert.Equal (0.85f, camera.WorldToViewportPoint (padPlayer.position).x, 2);
 		Assert.Equal (1, padPlayer.GetComponentsInChildren<SpriteRenderer> ().Length - 1);
 	}
+
+	[Fact]
+	public void APlayerMovesWithinTheScreenAimsAndShoots () {
+		World.Start ();
+		InputDevice pad = World.Pad ();
+		World.Press (pad, InputControlType.Start);
+		World.Press (pad, InputControlType.Start);
+		GameObject.Find ("PlayerManager").SetActive (false);
+		Transform player = GameObject.Find ("Players").transform.GetChild (0);
+		Transform thrust = player.Find ("Thrust");
+		pad.SetControl (InputControlType.LeftStickX, -1);
+		PlayerLoop.Run (0.5f);
+		Assert.True (thrust.GetComponent<ParticleEmitter> ().emit);
+		Assert.True (thrust.GetComponent<AudioSource> ().volume > 0.05f);
+		PlayerLoop.Run (2);
+		Assert.InRange (Camera.main.WorldToViewportPoint (player.position).x, 0f, 0.02f);
+
+		pad.SetControl (InputControlType.LeftStickX, 0);
+		pad.SetControl (InputControlType.RightStickX, 1);
+		pad.SetControl (InputControlType.RightTrigger, 1);
+		PlayerLoop.Run (0.5f);
+		Assert.Equal (270, player.eulerAngles.z, 1);
+		Assert.False (thrust.GetComponent<ParticleEmitter> ().emit);
+		Assert.True (player.Find ("Gun").GetComponent<AudioSource> ().isPlaying);
+		Bullet[] bullets = BulletPool.Instance.GetComponentsInChildren<Bullet> ();
+		Assert.InRange (bullets.Length, 4, 6);
+		Assert.All (bullets, b => Assert.True (b.transform.up.x > 0.99f));
+		pad.SetControl (InputControlType.RightTrigger, 0);
+		PlayerLoop.Run (0.5f);
+		Assert.Equal (bullets.Length, BulletPool.Instance.GetComponentsInChildren<Bullet> ().Length);
+	}
 }
