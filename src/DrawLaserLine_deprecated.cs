@@ -146,8 +146,8 @@ public class DrawLaserLine_deprecated : MonoBehaviour
                 // Ten times faster, so shrinking takes a tenth of chargingTime.
                 current += Time.deltaTime * 10;
 
-                SetColliderRelativeLength(colliderAbsoluteLength * chargingTime/current);
-                SetRelativeLength(absoluteLength * chargingTime/ current );
+                SetColliderRelativeLength(colliderAbsoluteLength * (chargingTime - current)/chargingTime);
+                SetRelativeLength(absoluteLength * (chargingTime - current)/chargingTime );
             }
             else
             {
