@@ -6,7 +6,6 @@ namespace UnityStandardAssets.ImageEffects
 {
 	public class Fisheye : MonoBehaviour
 	{
-		public float strengthX = 0.05f;
 		public float strengthY = 0.05f;
 	}
 

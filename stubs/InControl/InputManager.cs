@@ -31,9 +31,7 @@ namespace InControl
 	{
 		Dictionary<InputControlType, InputControl> controls = new Dictionary<InputControlType, InputControl> ();
 
-		public string Name { get; private set; }
-
-		public InputDevice (string name) { Name = name; }
+		public InputDevice (string name) { }
 
 		public InputControl GetControl (InputControlType controlType)
 		{

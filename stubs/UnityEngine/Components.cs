@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float aspect = (float)Screen.width / Screen.height;
 		public RenderTexture targetTexture;
@@ -75,7 +74,6 @@ namespace UnityEngine
 		public void SetFloat (string name, float value) { floats [name] = value; }
 		public float GetFloat (string name) { return floats.TryGetValue (name, out float v) ? v : 0f; }
 		public void SetColor (string name, Color value) { colors [name] = value; }
-		public Color GetColor (string name) { return colors.TryGetValue (name, out Color c) ? c : Color.clear; }
 	}
 
 	public class Renderer : Component
@@ -204,7 +202,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Return, Space, A, D, F, P, Q, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, Mouse0, Mouse1, Mouse2
+		None, Return, A, D, F, P, Q, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, Mouse0, Mouse1, Mouse2
 	}
 
 	// Keys as the host presses them, with edges from frame to frame.

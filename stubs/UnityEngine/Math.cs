@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 up => new Vector2(0f, 1f);
 		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 right => new Vector2(1f, 0f);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => System.MathF.Sqrt(x * x + y * y);
@@ -67,35 +66,8 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
-		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					default: throw new System.IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					default: throw new System.IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => System.MathF.Sqrt(x * x + y * y + z * z);
@@ -116,7 +88,6 @@ namespace UnityEngine
 
 		public static Vector3 Cross(Vector3 a, Vector3 b) =>
 			new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
@@ -189,7 +160,6 @@ namespace UnityEngine
 			return f >= 360f ? 0f : f;
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
@@ -270,8 +240,6 @@ namespace UnityEngine
 		public static Color cyan => new Color(0f, 1f, 1f, 1f);
 		public static Color magenta => new Color(1f, 0f, 1f, 1f);
 		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
-		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -302,27 +270,19 @@ namespace UnityEngine
 		public const float PI = (float)System.Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 
 		public static float Sin(float f) => System.MathF.Sin(f);
 		public static float Cos(float f) => System.MathF.Cos(f);
 		public static float Atan2(float y, float x) => System.MathF.Atan2(y, x);
-		public static float Sqrt(float f) => System.MathF.Sqrt(f);
 		public static float Abs(float f) => System.Math.Abs(f);
-		public static int Abs(int value) => System.Math.Abs(value);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 
 		public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
-		public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
 		public static float Clamp01(float value) => value < 0f ? 0f : (value > 1f ? 1f : value);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-		// Equal within a small relative tolerance (or a few float epsilons near zero).
-		public static bool Approximately(float a, float b) =>
-			Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
 
 		public static float Repeat(float t, float length) => Clamp(t - System.MathF.Floor(t / length) * length, 0f, length);
 
@@ -346,7 +306,6 @@ namespace UnityEngine
 		}
 
 		public static int RoundToInt(float f) => (int)System.Math.Round(f);
-		public static int FloorToInt(float f) => (int)System.Math.Floor(f);
 	}
 
 	public static class Random

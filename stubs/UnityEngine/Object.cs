@@ -238,7 +238,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
@@ -286,7 +285,6 @@ namespace UnityEngine
 			invocations.Add (new Invocation { method = methodName, due = Time.time + time, rate = repeatRate });
 		}
 
-		public void CancelInvoke () { invocations.Clear (); }
 		public void CancelInvoke (string methodName) { invocations.RemoveAll (i => i.method == methodName); }
 		public bool IsInvoking (string methodName) { return invocations.Exists (i => i.method == methodName); }
 

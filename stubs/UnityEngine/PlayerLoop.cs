@@ -176,6 +176,7 @@ namespace UnityEngine
 					Send (m, name);
 		}
 
+		// An invoke that falls due while its object is inactive is passed over: inactive objects get no calls.
 		static void Invokes ()
 		{
 			foreach (MonoBehaviour m in new List<MonoBehaviour> (Running ()))
@@ -183,7 +184,7 @@ namespace UnityEngine
 					if (m.destroyed || i.due > Time.time + 0.0001f || !m.invocations.Contains (i)) continue;
 					if (i.rate > 0f) i.due += i.rate;
 					else m.invocations.Remove (i);
-					Send (m, i.method);
+					if (m.gameObject.activeInHierarchy) Send (m, i.method);
 				}
 		}
 
