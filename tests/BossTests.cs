@@ -59,9 +59,15 @@ public class BossTests {
 
 	[Fact]
 	public void BrokenShapesScoreAndTheLastEndsTheCycle () {
-		GameObject player = World.StartGame ();
+		World.StartGame ().SetActive (false);
 		GameObject.Find ("PlayerManager").SetActive (false);
 		Boss boss = World.Find<Boss> ();
+		System.Func<string> colours = () => string.Join (",", boss.ExoShape.Shapes.ConvertAll (s => ColorOf (s)));
+		string first = colours ();
+		PlayerLoop.Run (9.9f);
+		Assert.Equal (first, colours ());
+		PlayerLoop.Run (0.2f);
+		Assert.NotEqual (first, colours ());
 		Shape shape = boss.ExoShape.Shapes.Find (s => s.IsDamagable);
 		shape.Hit (ColorOf (shape), 5, shape.transform.position);
 		PlayerLoop.Frame ();
@@ -73,7 +79,7 @@ public class BossTests {
 		Assert.Equal (75, HealthbarScript.Instance.health);
 
 		for (int cycle = 2; cycle <= 8; ++cycle) {
-			while (boss.ExoShape.Shapes.Exists (s => s.IsAlive)) {
+			for (int i = 0; i < 50 && boss.ExoShape.Shapes.Exists (s => s.IsAlive); ++i) {
 				foreach (Shape s in boss.ExoShape.Shapes.FindAll (s => s.IsAlive && s.IsDamagable)) {
 					s.Hit (ColorOf (s), 5, s.transform.position);
 				}
