@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using InControl;
@@ -43,7 +44,8 @@ public class LobbyTests {
 		Camera camera = Camera.main;
 		Assert.Equal (0.15f, camera.WorldToViewportPoint (players.GetChild (0).position).x, 2);
 		Assert.Equal (0.85f, camera.WorldToViewportPoint (padPlayer.position).x, 2);
-		Assert.Equal (1, padPlayer.GetComponentsInChildren<SpriteRenderer> ().Length - 1);
+		PlayerLoop.Frame ();
+		Assert.Single (padPlayer.Cast<Transform> (), child => child.name == "Body");
 	}
 
 	[Fact]
