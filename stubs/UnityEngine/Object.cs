@@ -34,13 +34,12 @@ namespace UnityEngine
 
 		public static Object Instantiate (Object original)
 		{
-			return PlayerLoop.Clone (original);
+			return PlayerLoop.Clone (original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = PlayerLoop.Clone (original, position, rotation);
-			return copy;
+			return PlayerLoop.Clone (original, true, position, rotation);
 		}
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }

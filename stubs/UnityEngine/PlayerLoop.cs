@@ -277,17 +277,10 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) MarkDestroyed (child.gameObject);
 		}
 
-		internal static Object Clone (Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Clone (original, true, position, rotation);
-			return copy;
-		}
-
-		internal static Object Clone (Object original) { return Clone (original, false, Vector3.zero, Quaternion.identity); }
-
 		// Copies the object and its children with each component's public fields, pointing fields
-		// that refer inside the copied hierarchy at the copy's counterparts.
-		static Object Clone (Object original, bool place, Vector3 position, Quaternion rotation)
+		// that refer inside the copied hierarchy at the copy's counterparts. Unless placed, the copy
+		// stands where the original does.
+		internal static Object Clone (Object original, bool place, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object> ();

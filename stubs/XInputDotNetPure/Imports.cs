@@ -61,22 +61,16 @@ namespace XInputDotNetPure
 
 		public static uint XInputGamePadGetState(uint playerIndex, IntPtr pState)
 		{
-			lock (pads)
-			{
-				GamePadState.RawState state;
-				bool attached = pads.TryGetValue(playerIndex, out state);
-				// A missing pad reads as a zeroed state, as XInput leaves nothing useful behind.
-				Marshal.StructureToPtr(attached ? state : new GamePadState.RawState(), pState, false);
-				return attached ? 0 : ERROR_DEVICE_NOT_CONNECTED;
-			}
+			GamePadState.RawState state;
+			bool attached = pads.TryGetValue(playerIndex, out state);
+			// A missing pad reads as a zeroed state, as XInput leaves nothing useful behind.
+			Marshal.StructureToPtr(attached ? state : new GamePadState.RawState(), pState, false);
+			return attached ? 0 : ERROR_DEVICE_NOT_CONNECTED;
 		}
 
 		public static void XInputGamePadSetState(uint playerIndex, float leftMotor, float rightMotor)
 		{
-			lock (pads)
-			{
-				motors[playerIndex] = new float[] { leftMotor, rightMotor };
-			}
+			motors[playerIndex] = new float[] { leftMotor, rightMotor };
 		}
 
 		// Host side, for tests.
@@ -86,10 +80,7 @@ namespace XInputDotNetPure
 		/// </summary>
 		public static void SetState(uint playerIndex, GamePadState.RawState state)
 		{
-			lock (pads)
-			{
-				pads[playerIndex] = state;
-			}
+			pads[playerIndex] = state;
 		}
 
 		/// <summary>
@@ -97,11 +88,8 @@ namespace XInputDotNetPure
 		/// </summary>
 		public static void Reset()
 		{
-			lock (pads)
-			{
-				pads.Clear();
-				motors.Clear();
-			}
+			pads.Clear();
+			motors.Clear();
 		}
 
 		/// <summary>
@@ -109,11 +97,8 @@ namespace XInputDotNetPure
 		/// </summary>
 		public static float[] Motors(uint playerIndex)
 		{
-			lock (pads)
-			{
-				float[] speeds;
-				return motors.TryGetValue(playerIndex, out speeds) ? (float[])speeds.Clone() : new float[] { 0f, 0f };
-			}
+			float[] speeds;
+			return motors.TryGetValue(playerIndex, out speeds) ? speeds : new float[] { 0f, 0f };
 		}
 	}
 }
