@@ -146,8 +146,8 @@ public class DrawLaserLine_deprecated : MonoBehaviour
                 // Ten times faster, so shrinking takes a tenth of chargingTime.
                 current += Time.deltaTime * 10;
 
-                SetColliderRelativeLength(colliderAbsoluteLength * (chargingTime - current)/chargingTime);
-                SetRelativeLength(absoluteLength * (chargingTime - current)/chargingTime );
+                SetColliderRelativeLength(Mathf.Lerp(colliderAbsoluteLength, 0, current / chargingTime));
+                SetRelativeLength(Mathf.Lerp(absoluteLength, 0, current / chargingTime));
             }
             else
             {

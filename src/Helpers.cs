@@ -29,8 +29,8 @@ public class Helpers : MonoBehaviour {
                       angle= 360-angle;
                    }
 
-			// Solve for 360 by by requiring that angle be within one smooth rotation speed of z
-			if (Mathf.Abs(transform.eulerAngles.z-angle) <= 1) {
+			// DeltaAngle counts 0 and 360 as the same angle, so a target on the seam is met within 1°
+			if (Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.z, angle)) <= 1) {
 				return false;
 			}
 		

@@ -35,6 +35,34 @@ public class BossTests {
 		Assert.Equal (4, boss.ExoShape.Shapes.Count);
 		PlayerLoop.Run (15);
 		Assert.Contains (BulletPool.Instance.GetComponentsInChildren<Bullet> (), b => b.color == BulletColor.NULL);
+		foreach (IOrbit o in boss.Orbits) {
+			Assert.All (o.Weapons, w => Assert.True (((Component)w).transform.localPosition.magnitude >= o.Radius - 0.1f - 1e-4f));
+		}
+	}
+
+	// Driven as Boss.UpdateStates drives it, with the body turning at its default speed.
+	[Fact]
+	public void TheLeftRightSequenceWithTwoOrbitsRunsToItsEnd () {
+		World.StartGame (4);
+		GameObject.Find ("PlayerManager").SetActive (false);
+		Boss boss = World.Find<Boss> ();
+		boss.enabled = false;
+		IState state = SequenceFactory.CreateLeftRightSequence (boss);
+		state.Enter ();
+		for (int i = 0; i < 500 && state != null; ++i) {
+			boss.transform.Rotate (0, 0, Boss.DEFAULT_ROT_SPEED * Time.deltaTime);
+			PlayerLoop.Frame ();
+			state.Update (Time.deltaTime);
+			if (state.IsFinished) {
+				state.Exit ();
+				state = state.FollowUpStates.Count == 0 ? null : state.FollowUpStates[0];
+				if (state != null) {
+					state.Prepare ();
+					state.Enter ();
+				}
+			}
+		}
+		Assert.Null (state);
 	}
 
 	[Fact]

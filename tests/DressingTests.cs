@@ -110,21 +110,24 @@ public class DressingTests {
 		PlayerLoop.Run (0.2f);
 		Assert.Equal (0, visual.localScale.z);
 
+		line.chargingTime = 0.5f;
 		line.Activate ();
-		PlayerLoop.Run (0.5f);
-		Assert.Equal (1, visual.localScale.z, 1);
-		Assert.Equal (5, line.boxCollider.size.x, 1);
-		PlayerLoop.Run (0.6f);
+		PlayerLoop.Run (0.24f);
+		Assert.Equal (0.96f, visual.localScale.z, 3);
+		Assert.Equal (4.8f, line.boxCollider.size.x, 3);
+		PlayerLoop.Run (0.3f);
 		Assert.InRange (visual.localScale.z, 2, 2.05f);
 		Assert.InRange (line.boxCollider.size.x, 10, 10.25f);
 
+		// Each 0.02 s frame shrinks by 0.2 s of the 0.5 s charge: 6, 2, then 0, never below.
 		line.Deactivate ();
-		PlayerLoop.Run (0.04f);
-		Assert.InRange (visual.localScale.z, 1, 1.5f);
-		Assert.InRange (line.boxCollider.size.x, 5, 7.5f);
-		PlayerLoop.Run (0.2f);
-		Assert.Equal (0, visual.localScale.z);
-		Assert.Equal (0, line.boxCollider.size.x);
+		string lengths = "";
+		for (int i = 0; i < 4; ++i) {
+			PlayerLoop.Frame ();
+			Assert.True (visual.localScale.z >= 0);
+			lengths += Mathf.RoundToInt (line.boxCollider.size.x) + (line.boxCollider.size.x < 0 ? "!" : " ");
+		}
+		Assert.Equal ("6 2 0 0 ", lengths);
 	}
 
 	[Fact]
