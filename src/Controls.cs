@@ -129,7 +129,7 @@ public class Controls : MonoBehaviour
 		}
 	}
 
-	void FixedUpdate ()
+	void Update ()
 	{
 		if (device == null) {
 			CheckKeyboardInput ();

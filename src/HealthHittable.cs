@@ -29,7 +29,7 @@ public class HealthHittable : MonoBehaviour, IHitable
             {
                 CameraShake.Instance.Shake(0.19f, 0.09f);
             }
-            ParticleManager.Instance().PlayerHit(this.transform.position, dir);
+            ParticleManager.Instance().PlayerHit(this.transform.position, this.transform.position - dir);
         }
     }
 

@@ -140,20 +140,16 @@ public class Lobby : MonoBehaviour {
     bool HandleKeyboardJoins()
     {
         KeyboardInputSettings takenKeyboardInput = null;
-        foreach (var keyboardInput in availableKeyboardInputs)
+        foreach (var keyboardInput in availableKeyboardInputs.ToArray())
         {
             if (Input.GetKeyDown(keyboardInput.join))
             {
-                // Both layouts can join on the same step, but only the last is removed and queued
-                // as awaiting.
+                // Both layouts can join on the same step; each is removed and queued as awaiting.
                 CreatePlayer(null, null, keyboardInput);
                 takenKeyboardInput = keyboardInput;
+                availableKeyboardInputs.Remove(takenKeyboardInput);
+                awaitingJoinKeyboards.Add(takenKeyboardInput);
             }
-        }
-        if (takenKeyboardInput != null)
-        {
-            availableKeyboardInputs.Remove(takenKeyboardInput);
-            awaitingJoinKeyboards.Add(takenKeyboardInput);
         }
         
         return takenKeyboardInput != null; ;
@@ -180,10 +176,9 @@ public class Lobby : MonoBehaviour {
     }
 
     /// <summary>
-    /// Input is polled in FixedUpdate, so key-down edges can be missed or repeated depending on
-    /// step timing.
+    /// Input is polled once per frame, so each key-down edge is read once.
     /// </summary>
-    void FixedUpdate()
+    void Update()
    {
         bool createdPlayer = HandleJoins();
         // Skipping ready checks on a join step keeps the join press from also counting as ready.

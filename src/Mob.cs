@@ -33,9 +33,8 @@ public class Mob : MonoBehaviour {
 		foreach(GameObject g in players) { 
 
 			if (!g) {
-				// Stops at the first destroyed player, so players later in the list are skipped
-				// until another mob refills it.
-				break;
+				// Skips destroyed players; the rest are still compared.
+				continue;
 			}
 			Vector3 d = g.transform.position - transform.position;
 
@@ -53,14 +52,14 @@ public class Mob : MonoBehaviour {
     	
 	void OnTriggerEnter2D(Collider2D other) 
 	{
-		// Player bullets are ignored here; any other trigger is hit for 1 damage and the mob
+		// Player bullets are ignored here; any other trigger is hit for damage and the mob
 		// destroys itself.
 		if (other.gameObject.layer==LayerMask.NameToLayer("PlayerBullet"))
 		{
 			return;
 		}
 		IHitable hitable = other.GetComponent<IHitable>();
-		hitable.Hit(BulletColor.NULL, 1, transform.position);
+		hitable.Hit(BulletColor.NULL, damage, transform.position);
 		Destroy (gameObject);
 	}
 

@@ -47,8 +47,8 @@ public class Motion : MonoBehaviour {
 		velocity = Vector2.Lerp(velocity, targetVelocity, Time.deltaTime * appliedAcceleration);
 
 		//keep scale scaleing with velocity 
-		transform.localScale = new Vector3(Mathf.Lerp(originalScale.x,originalScale.x*0.7f,velocity.sqrMagnitude/maxVelocity),
-		                                   Mathf.Lerp(originalScale.y,originalScale.y*0.7f,velocity.sqrMagnitude/maxVelocity),
+		transform.localScale = new Vector3(Mathf.Lerp(originalScale.x,originalScale.x*0.7f,velocity.magnitude/maxVelocity),
+		                                   Mathf.Lerp(originalScale.y,originalScale.y*0.7f,velocity.magnitude/maxVelocity),
 		                                   transform.localScale.z);
 
 		Vector2 newPos = new Vector2(transform.position.x, transform.position.y) + velocity * Time.deltaTime;

@@ -45,8 +45,12 @@ public class ParticleManager : MonoBehaviour
     public void ExoDestroyed(Vector3 position, Color color)
     {
         GameObject o = (GameObject)Instantiate(exoDestroyed, position, Quaternion.identity);
-        // Sets the fourth colour, so the prefab's animator needs at least four colour entries.
-        o.GetComponent<ParticleAnimator>().colorAnimation[3] = color;
+        // Sets the fourth colour, so the prefab's animator needs at least four colour entries. The
+        // property hands out a copy, so the array is written back.
+        ParticleAnimator animator = o.GetComponent<ParticleAnimator>();
+        Color[] colors = animator.colorAnimation;
+        colors[3] = color;
+        animator.colorAnimation = colors;
     }
 
     public void BulletHit(Vector3 position, Vector3 direction, Color color)

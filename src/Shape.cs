@@ -147,6 +147,7 @@ public class Shape : MonoBehaviour, IHitable {
 
 	public void startShake(float shakeStrength = 0.1f)
 	{
+		this.shakeStrength = shakeStrength;
 		state = State.shake;
 	}
 

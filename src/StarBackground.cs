@@ -33,10 +33,10 @@ public class StarBackground : MonoBehaviour {
 		// Spins the whole field about a fixed, slightly tilted axis.
 		this.transform.rotation = Quaternion.AngleAxis(rotation, new Vector3(8.0f, 100.0f, 0.0f).normalized); 
 		foreach(Star star in stars){
-			// Stars that move to positive z are deactivated and never shown again, since inactive
-			// stars are not reactivated here.
+			// Stars that move to positive z are deactivated until they come round in front again.
 			bool isInFrontOfMe = star.transform.position.z < 0;
 			if(isInFrontOfMe){
+				star.transform.gameObject.SetActive(true);
 				star.transform.LookAt(Camera.main.transform.position);
 			} else {
 				star.transform.gameObject.SetActive(isInFrontOfMe);

@@ -28,12 +28,9 @@ public class StoreNewName : MonoBehaviour {
 
 	void Update(){
 		var device = InputManager.ActiveDevice;
-		// Assumes a device is always present; pressing join clones the input field and selects the
-		// copy.
+		// Assumes a device is always present; pressing join selects the input field again.
 		if(device.GetControl(defaultControllerInput.join).WasPressed){
-			InputField newInputField = GameObject.Instantiate(inputField) as InputField;
-			newInputField.transform.parent = transform;
-			newInputField.Select();
+			inputField.Select();
 		}
 	}
 }

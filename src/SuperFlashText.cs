@@ -50,8 +50,11 @@ public class SuperFlashText : MonoBehaviour {
 				
 		}
 		// Eases toward the targets every frame, so colors blend smoothly between picks.
-		textShadow.effectDistance = Vector2.Lerp(textShadow.effectDistance, newShadowDistance, Time.deltaTime * 11);
-		textShadow.effectColor = Color.Lerp(textShadow.effectColor, newShadowColor, Time.deltaTime * 7);
-		text.color = Color.Lerp(text.color, newTextColor, Time.deltaTime * 5);
+		if(textShadow != null) {
+			textShadow.effectDistance = Vector2.Lerp(textShadow.effectDistance, newShadowDistance, Time.deltaTime * 11);
+			textShadow.effectColor = Color.Lerp(textShadow.effectColor, newShadowColor, Time.deltaTime * 7);
+		}
+		if(text != null)
+			text.color = Color.Lerp(text.color, newTextColor, Time.deltaTime * 5);
 	}
 }

@@ -103,7 +103,8 @@ public class BossTests {
 		Assert.False (shape.gameObject.activeSelf);
 		Assert.Contains (GameObject.Find ("ExplosionSoundController").GetComponents<AudioSource> (), s => s.isPlaying);
 		Assert.True (GameObject.Find ("SceneRenderer").GetComponent<Renderer> ().material.GetFloat ("_Radius") > 0);
-		Assert.NotNull (GameObject.Find ("Particles3(Clone)"));
+		Color glow = shape.transform.Find ("Glow").GetComponent<SpriteRenderer> ().color;
+		Assert.Equal (glow, GameObject.Find ("Particles3(Clone)").GetComponent<ParticleAnimator> ().colorAnimation[3]);
 		Assert.Equal (75, HealthbarScript.Instance.health);
 
 		for (int cycle = 2; cycle <= 8; ++cycle) {

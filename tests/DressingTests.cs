@@ -23,6 +23,11 @@ public class DressingTests {
 		Assert.Equal (100, stars.childCount);
 		Assert.NotEqual (Quaternion.identity, stars.rotation);
 		Assert.All (stars.Cast<Transform> ().Where (s => s.gameObject.activeSelf), s => Assert.True (s.position.z < 0));
+		stars.GetComponent<StarBackground> ().rotationSpeed = 180;
+		System.Func<string> shown = () => string.Concat (stars.Cast<Transform> ().Select (s => s.gameObject.activeSelf ? "1" : "0"));
+		string before = shown ();
+		PlayerLoop.Run (2);
+		Assert.Equal (before, shown ());
 
 		Vector3 drift = GameObject.Find ("Background Camera").transform.position - new Vector3 (0, 0, -10);
 		Assert.True (drift.x != 0 && Mathf.Abs (drift.x) <= 0.11f);

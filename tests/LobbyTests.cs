@@ -49,6 +49,22 @@ public class LobbyTests {
 	}
 
 	[Fact]
+	public void TwoLayoutsJoiningOnOneStepEachWaitForTheirOwnReady () {
+		World.Start ();
+		Input.PressKey (KeyCode.RightShift);
+		Input.PressKey (KeyCode.Q);
+		PlayerLoop.Frame ();
+		Input.ReleaseKey (KeyCode.RightShift);
+		Input.ReleaseKey (KeyCode.Q);
+		PlayerLoop.Frame ();
+		World.Press (KeyCode.Q);
+		Assert.Equal ("lobby", Application.loadedLevelName);
+		Assert.Equal (2, GameObject.Find ("Players").transform.childCount);
+		World.Press (KeyCode.RightShift);
+		Assert.Equal ("game", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void APlayerMovesWithinTheScreenAimsAndShoots () {
 		World.Start ();
 		InputDevice pad = World.Pad ();

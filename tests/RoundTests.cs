@@ -229,12 +229,20 @@ public class RoundTests {
 		}
 		Assert.True (high - low > 0.001f);
 
+		InputDevice pad = World.Pad ();
+		World.Press (pad, InputControlType.Start);
+		World.Press (pad, InputControlType.Start);
+		Assert.Single (Object.FindObjectsOfType<InputField> ());
 		Input.TypeText ("Ace");
 		World.Press (KeyCode.Return);
 		Text[] row = GameObject.Find ("Table").GetComponentsInChildren<Text> ();
 		Assert.Equal (new[] { "1.", "Ace", "-100" }, System.Array.ConvertAll (row, t => t.text));
 		Assert.All (row, t => Assert.True (t.GetComponent<SuperFlashText> ().enabled));
 		Assert.Equal ("Ace", Assert.Single (ScoreFile ()).Key);
+		Text unshadowed = new GameObject ("Unshadowed").AddComponent<Text> ();
+		unshadowed.gameObject.AddComponent<SuperFlashText> ();
+		PlayerLoop.Run (0.2f);
+		Assert.NotEqual (Color.white, unshadowed.color);
 
 		PlayerLoop.Run (0.5f);
 		World.Press (KeyCode.Return);

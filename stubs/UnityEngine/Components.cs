@@ -153,7 +153,13 @@ namespace UnityEngine
 
 	public class ParticleAnimator : Component
 	{
-		public Color[] colorAnimation = { Color.white, Color.white, Color.white, Color.white, Color.white };
+		Color[] colors = { Color.white, Color.white, Color.white, Color.white, Color.white };
+
+		// As in Unity, the colours are handed out and taken in as copies.
+		public Color[] colorAnimation {
+			get { return (Color[])colors.Clone (); }
+			set { colors = (Color[])value.Clone (); }
+		}
 	}
 
 	public class Collider2D : Behaviour
