@@ -6,7 +6,7 @@ using UnityEngine;
 public class Eye : MonoBehaviour
 {
 	public Transform pupil;
-	public string[] focusableTags = new string[] { "Player", "Friend", "Foe" };
+	public string[] focusableTags = new string[] { "Player", Constants.TAG_FRIEND, Constants.TAG_FOE };
 	public float pupilDistance = 0.05f;
 
 	void FocusNearest() {

@@ -20,7 +20,7 @@ public class GetScore : MonoBehaviour {
 	/// be found again afterwards.
 	/// </summary>
 	public void ShowScore(string newName){
-		score = new Deserializer().Deserialize("score");
+		score = new Deserializer().Deserialize(Constants.HIGH_SCORE_FILE_NAME);
 		var current = score[score.Count-1];
 		// Sorts descending by value, so the highest score is ranked first.
 		score.Sort(Compair);
@@ -71,13 +71,13 @@ public class GetScore : MonoBehaviour {
 	/// Returns the last entry in the file, which is treated as the score of the game just played.
 	/// </summary>
 	public KeyValuePair<string, int> GetCurrentScore(){
-		var list = new Deserializer().Deserialize("score");
+		var list = new Deserializer().Deserialize(Constants.HIGH_SCORE_FILE_NAME);
 		return list[list.Count-1];
 	}
 
 	void Serialize(){
 		Serializer serializerFormatter = new Serializer();
-		serializerFormatter.SerializeObject(score, "score");
+		serializerFormatter.SerializeObject(score, Constants.HIGH_SCORE_FILE_NAME);
 	}
 
 	static int Compair(KeyValuePair<string, int> a, KeyValuePair<string, int> b){

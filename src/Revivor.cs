@@ -7,7 +7,7 @@ public class Revivor : MonoBehaviour {
 	private float sqrRevivalRange;
 
 	void Start () {
-		var friends = GameObject.FindGameObjectsWithTag ("Friend");
+		var friends = GameObject.FindGameObjectsWithTag (Constants.TAG_FRIEND);
 		friendHealths = new Health[friends.Length];
 		friendRevivable = new Revivable[friends.Length];
 		for(int i = 0; i < friends.Length; i++) {

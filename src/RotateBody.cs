@@ -25,6 +25,6 @@ public class RotateBody : AbstractState {
 	{
 		base.Exit ();
 		// Returns to a slow idle spin.
-		boss.StartRotating(5);
+		boss.StartRotating(Boss.DEFAULT_ROT_SPEED);
 	}
 }

@@ -64,7 +64,7 @@ public class Score : MonoBehaviour {
 
 	private void SaveScoreInList(){
 		try{
-			highScore = Deserialize("score");
+			highScore = Deserialize(Constants.HIGH_SCORE_FILE_NAME);
 		}catch(Exception e){
 			print(e.Message);
 			Debug.LogError("File does not exist: score.\nFile will be created.");
@@ -82,7 +82,7 @@ public class Score : MonoBehaviour {
 		// remains last.
 		SortList(highScore);
 		// Keeping the new score as the last entry lets GetScore locate the current game's result.
-		SerializeObject(highScore, "score");
+		SerializeObject(highScore, Constants.HIGH_SCORE_FILE_NAME);
 	}
 
 	public void SaveHighScore(){
