@@ -7,11 +7,11 @@ public class Pickup : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D coll) {
 		// Only objects carrying a Revivor can collect pickups.
 		if (coll.gameObject.GetComponent<Revivor>() != null) {
-            Transform revive = coll.gameObject.transform;
+            Transform player = coll.gameObject.transform;
             bool startShooting = false;
 			// Existing Pickup-layer children are removed so a player holds one pickup weapon; if
 			// it was firing, the new one starts firing too.
-			foreach (Transform t in revive) {
+			foreach (Transform t in player) {
 				if (t.gameObject.layer == LayerMask.NameToLayer("Pickup")) {
                     IWeapon weapon = t.GetComponent<IWeapon>();
                     if(weapon != null && weapon.IsShooting())
@@ -25,7 +25,7 @@ public class Pickup : MonoBehaviour {
 			// The first child is the content placed by PickupSpawner; it is moved onto the player
 			// before this holder is destroyed.
 			Transform pickup = transform.GetChild(0);
-            pickup.parent = revive;
+            pickup.parent = player;
             pickup.localPosition = Vector3.zero;
             pickup.localRotation = Quaternion.identity;
             pickup.SendMessage("PickedUp", SendMessageOptions.DontRequireReceiver);
@@ -35,7 +35,7 @@ public class Pickup : MonoBehaviour {
             }
 
             coll.gameObject.SendMessage("PickedUp", SendMessageOptions.DontRequireReceiver); 
-			revive.SendMessage("PickedUp", SendMessageOptions.DontRequireReceiver);
+			player.SendMessage("PickedUp", SendMessageOptions.DontRequireReceiver);
 			Destroy(gameObject);
 		}
 	}

@@ -15,16 +15,15 @@ public class PickupSpawner : MonoBehaviour {
 	
 	private void SpawnPickup() {
 		//calculate spawn position
-		float camHorzExt = MainCamera.Instance.Camera.orthographicSize;
-		// Width half-extent is height half-extent times aspect; the two names are swapped relative
-		// to what they hold.
-		float camVertExt = camHorzExt*MainCamera.Instance.Camera.aspect;
+		float camVertExt = MainCamera.Instance.Camera.orthographicSize;
+		// Width half-extent is height half-extent times aspect.
+		float camHorzExt = camVertExt*MainCamera.Instance.Camera.aspect;
 		
-		float minHorz = camVertExt*0.7f;
-		float maxHorz = camVertExt*0.92f;
+		float minHorz = camHorzExt*0.7f;
+		float maxHorz = camHorzExt*0.92f;
 		
-		float minVert = camHorzExt*0.7f;
-		float maxVert = camHorzExt*0.92f;
+		float minVert = camVertExt*0.7f;
+		float maxVert = camVertExt*0.92f;
 		
 		// A unit direction scaled per axis places pickups in a band at 70 to 92% of the
 		// half-extents, near the screen edge.

@@ -18,7 +18,7 @@ public class PlayerManager : MonoBehaviour {
 
 	public List<Health> players = new List<Health>();
 
-    private bool END_OF_WORLD = false;
+    private bool endOfWorld = false;
 	
 	public void RegisterPlayer (Health player) {
 		players.Add(player);
@@ -30,8 +30,8 @@ public class PlayerManager : MonoBehaviour {
 	
 	void Update () {
         elapsed += Time.deltaTime;
-        // Checked every 0.1 s; END_OF_WORLD makes the teardown run only once.
-        if (!END_OF_WORLD && elapsed >= CHECK_TIME)
+        // Checked every 0.1 s; endOfWorld makes the teardown run only once.
+        if (!endOfWorld && elapsed >= CHECK_TIME)
         {
             elapsed = 0f;
 
@@ -48,7 +48,7 @@ public class PlayerManager : MonoBehaviour {
             // An empty player list also counts as no player left.
             if (noPlayerLeft)
             {
-                END_OF_WORLD = true;
+                endOfWorld = true;
                 Destroy(GameObject.Find("InControl"));
                 foreach (Health h in players)
                 {

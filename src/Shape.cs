@@ -121,11 +121,11 @@ public class Shape : MonoBehaviour, IHitable {
 	//
 	public void Hit(BulletColor color, float damage, Vector3 bulletPos) {
 
-		Color col2 = ColorMatcher.Instance.GetColor(color);
+		Color bulletCol = ColorMatcher.Instance.GetColor(color);
 
 		// Only the matching bullet colour deals damage; other colours produce a separate particle
 		// effect only.
-		if (col2 == col)
+		if (bulletCol == col)
 		{
 			health.Hit(damage);
 			timer = 0.0f;
