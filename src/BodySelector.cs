@@ -166,8 +166,8 @@ public class BodySelector : MonoBehaviour
 	void FixedUpdate ()
 	{
 		if (device != null) {
-			float horizonatlMovement = device.GetControl (inputSettings.moveX).Value;
-			if (horizonatlMovement > selectionDeadZone) {
+			float horizontalMovement = device.GetControl (inputSettings.moveX).Value;
+			if (horizontalMovement > selectionDeadZone) {
 				if (timeTillRight == float.MaxValue) {
 					SelectNext ();
 					timeTillRight = bodyChangeRate;
@@ -178,7 +178,7 @@ public class BodySelector : MonoBehaviour
 					timeTillRight = bodyChangeRate;
 				}
 			}
-		} else if (horizonatlMovement < -selectionDeadZone) {
+		} else if (horizontalMovement < -selectionDeadZone) {
 				if (timeTillLeft == float.MaxValue) {
 					SelectPrevious ();
 					timeTillLeft = bodyChangeRate;

@@ -153,7 +153,7 @@ public class Boss : MonoBehaviour, IBoss
 	public void StartRotatingAllOrbitsWithDifferentSpeeds (float minSpeed = 90, float maxSpeed = 360)
 	{
 		foreach (IOrbit o in Orbits) {
-			o.StartRotating (UnityEngine.Random.Range (minSpeed, maxSpeed), Helpers.RandomRotDirction ());
+			o.StartRotating (UnityEngine.Random.Range (minSpeed, maxSpeed), Helpers.RandomRotDirection ());
 		}
 	}
 	public void StopRotatingAllOrbits ()

@@ -21,7 +21,7 @@ public class ChaosShoot : AbstractState {
 			orbit.StopShootingAllWeapons();
 			orbit.StopRotating();
 			orbit.SetActive();
-			orbit.StartRotating(turnSpeed, Helpers.RandomRotDirction());
+			orbit.StartRotating(turnSpeed, Helpers.RandomRotDirection());
 		}
 	}
 
@@ -44,7 +44,7 @@ public class ChaosShoot : AbstractState {
 				orbit.StopShootingAllWeapons();
 			}
 
-			boss.Orbits[orbitIndex].StartRotating(turnSpeed, Helpers.RandomRotDirction());
+			boss.Orbits[orbitIndex].StartRotating(turnSpeed, Helpers.RandomRotDirection());
 			boss.Orbits[orbitIndex].StartShootingAllWeapons();
 		}
 	}

@@ -16,7 +16,7 @@ public class DrawLaserLine : MonoBehaviour
     float current, wobbCurrent;
 
     public float chargingTime = 1;
-    float wobbleFreqency = 0.07f, wobbleAmount = .14f;
+    float wobbleFrequency = 0.07f, wobbleAmount = .14f;
 
     // Use this for initialization
     void Start()
@@ -85,7 +85,7 @@ public class DrawLaserLine : MonoBehaviour
 
     void Wobble()
     {
-        if (wobbCurrent < wobbleFreqency)
+        if (wobbCurrent < wobbleFrequency)
         {
             wobbCurrent += Time.deltaTime;
         }

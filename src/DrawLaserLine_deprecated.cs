@@ -22,7 +22,7 @@ public class DrawLaserLine_deprecated : MonoBehaviour
     float currentLineWidth = 0.8f;
 
     public float chargingTime = 1;
-    float wobbleFreqency = 0.07f, wobbleAmount = .14f;
+    float wobbleFrequency = 0.07f, wobbleAmount = .14f;
 
     // Use this for initialization
     void Start()
@@ -101,7 +101,7 @@ public class DrawLaserLine_deprecated : MonoBehaviour
 
     void Wobble()
     {
-        if (wobbCurrent < wobbleFreqency)
+        if (wobbCurrent < wobbleFrequency)
         {
             wobbCurrent += Time.deltaTime;
         }

@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class EnemySpawner : MonoBehaviour {
-	private const float INIT_TIEM = 2f;
+	private const float INIT_TIME = 2f;
 	public float mobSpawnSpeed = 2f;
 
 	public GameObject enemy;
-	float mobTime = INIT_TIEM;
+	float mobTime = INIT_TIME;
 	int numAliveEnemies;
 	float totalElapsedTime = 0;
 

@@ -11,7 +11,7 @@ public class ExoShapes : MonoBehaviour, IExoShape {
 	private const float TIME_CHECK_DESTROYABLE_SHAPES = 0.1f;
 
 	State state;
-	float timeSinceLastDestroyeableCheck;
+	float timeSinceLastDestroyableCheck;
 
 	// Use this for initialization
 	void Start () {
@@ -72,11 +72,11 @@ public class ExoShapes : MonoBehaviour, IExoShape {
 			changeDamageableExoShapes = true;
 		}
 
-		timeSinceLastDestroyeableCheck += Time.deltaTime;
+		timeSinceLastDestroyableCheck += Time.deltaTime;
 		// Throttled to every 0.1 s; once all damagable shapes are dead or none exist, a fresh set
 		// is chosen so the core never becomes unkillable.
-		if (timeSinceLastDestroyeableCheck > TIME_CHECK_DESTROYABLE_SHAPES) {
-			timeSinceLastDestroyeableCheck = 0.0f;
+		if (timeSinceLastDestroyableCheck > TIME_CHECK_DESTROYABLE_SHAPES) {
+			timeSinceLastDestroyableCheck = 0.0f;
 			if (NumDestroyableShapes() == 0) {
 				changeDamageableExoShapes = true;
 			}
@@ -143,10 +143,10 @@ public class ExoShapes : MonoBehaviour, IExoShape {
 	public void Initialize(){
 		exoshapes.Clear();
 		float r = transform.localScale.x/2;
-		float circumfence = Mathf.PI*2.0f*r;
+		float circumference = Mathf.PI*2.0f*r;
 		// One shape per 1.5 world units of circumference: a scale of 4 gives radius 2,
 		// circumference about 12.57, so 8 shapes.
-		float numShapes = (circumfence/1.5f);
+		float numShapes = (circumference/1.5f);
  		createRandomShapes((int) numShapes);
 
 		//set damagables

@@ -23,7 +23,7 @@ public class GetScore : MonoBehaviour {
 		score = new Deserializer().Deserialize(Constants.HIGH_SCORE_FILE_NAME);
 		var current = score[score.Count-1];
 		// Sorts descending by value, so the highest score is ranked first.
-		score.Sort(Compair);
+		score.Sort(Compare);
 		var index = 0;
 		bool duplicate = false;
 		foreach(var entry in score.ToArray()){
@@ -80,7 +80,7 @@ public class GetScore : MonoBehaviour {
 		serializerFormatter.SerializeObject(score, Constants.HIGH_SCORE_FILE_NAME);
 	}
 
-	static int Compair(KeyValuePair<string, int> a, KeyValuePair<string, int> b){
+	static int Compare(KeyValuePair<string, int> a, KeyValuePair<string, int> b){
 		// Arguments reversed so larger values sort first.
 		return b.Value.CompareTo(a.Value);
 	}

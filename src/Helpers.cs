@@ -45,7 +45,7 @@ public class Helpers : MonoBehaviour {
 		}
 	}
 
-	public static Orbit.RotDirection RandomRotDirction() {
+	public static Orbit.RotDirection RandomRotDirection() {
 		 return UnityEngine.Random.Range(0, 2) == 0 ? Orbit.RotDirection.Right : Orbit.RotDirection.Left;
 	}
     

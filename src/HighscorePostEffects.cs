@@ -16,7 +16,7 @@ public class HighscorePostEffects : MonoBehaviour
     private Fisheye fisheye;
     private VignetteAndChromaticAberration vignette;
     private float originalStrengthYFE;
-    private float originalStrenghtV;
+    private float originalStrengthV;
     private float current;
     private float rand;
     private float absRand;
@@ -46,7 +46,7 @@ public class HighscorePostEffects : MonoBehaviour
 
         this.vignette = this.GetComponent<VignetteAndChromaticAberration>();
         // Vignette baseline is fixed, not read from the component.
-        this.originalStrenghtV = 1.7f;
+        this.originalStrengthV = 1.7f;
         currentRate = rate;
     }
 
@@ -58,7 +58,7 @@ public class HighscorePostEffects : MonoBehaviour
             current += Time.deltaTime;
             // Lerp speed scales with absRand, so weak pulses also move slowly.
             fisheye.strengthY = Mathf.Lerp(fisheye.strengthY, originalStrengthYFE + rand * strengthFE, Time.deltaTime * lerpSpeed * absRand);
-            vignette.axialAberration = Mathf.Lerp(vignette.axialAberration, originalStrenghtV + rand * strengthVignette, Time.deltaTime * lerpSpeed * absRand);
+            vignette.axialAberration = Mathf.Lerp(vignette.axialAberration, originalStrengthV + rand * strengthVignette, Time.deltaTime * lerpSpeed * absRand);
             vignette.blur = Mathf.Lerp(vignette.blur,0.01f + absRand * 0.3f, Time.deltaTime * lerpSpeed * absRand);
         }
         else

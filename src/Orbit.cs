@@ -113,7 +113,7 @@ public class Orbit : MonoBehaviour, IOrbit {
 
 	public void SetIdle() {
 		state = State.Idle;
-		StartRotating(idleRotSpeed, Helpers.RandomRotDirction());
+		StartRotating(idleRotSpeed, Helpers.RandomRotDirection());
 	}
 
 	public void SetOff() {

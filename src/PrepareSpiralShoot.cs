@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class PrepareSpiralShoot : AbstractState {
 
 	const int LINE_BULLET_ORBITS_REQUIRED = 1;
-	const int MAX_LINE_BULLEt_ORBITS = 2;
+	const int MAX_LINE_BULLET_ORBITS = 2;
 	const int TURN_SPEED = 120;
 	Dictionary<IOrbit, Vector3> desiredLookPositions = new Dictionary<IOrbit, Vector3>();
 
@@ -25,7 +25,7 @@ public class PrepareSpiralShoot : AbstractState {
 				++lineBulletOrbitsFound;
 				relevantOrbits.Add(orbit);
 
-				if(lineBulletOrbitsFound == MAX_LINE_BULLEt_ORBITS){
+				if(lineBulletOrbitsFound == MAX_LINE_BULLET_ORBITS){
                     return true;
 				}
 

@@ -20,7 +20,7 @@ public class SpiralShoot : AbstractState
         // Replaces the constructor's duration on every Enter.
         duration = Random.Range(3f, 7f);
         // pick rotation and speed
-        Orbit.RotDirection dir = Helpers.RandomRotDirction();
+        Orbit.RotDirection dir = Helpers.RandomRotDirection();
         // The int overload gives a speed from 15 to 29.
         var speed= Random.Range(15, 30);
 

@@ -29,7 +29,7 @@ public class StartStop : AbstractState
             orbit.StopShootingAllWeapons();
             orbit.StopRotating();
             orbit.SetActive();
-            orbit.StartRotating(turnSpeed, Helpers.RandomRotDirction());
+            orbit.StartRotating(turnSpeed, Helpers.RandomRotDirection());
         }
     }
 
@@ -53,7 +53,7 @@ public class StartStop : AbstractState
             // about 12 seconds.
             if (elapsed > turnTime + shootTime)
             {
-                boss.Orbits[orbitIndex].StartRotating(turnSpeed, Helpers.RandomRotDirction());
+                boss.Orbits[orbitIndex].StartRotating(turnSpeed, Helpers.RandomRotDirection());
                 boss.Orbits[orbitIndex].StopShootingAllWeapons();
                 
                 orbitIndex++;
