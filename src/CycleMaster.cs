@@ -65,7 +65,7 @@ public class CycleMaster : MonoBehaviour
 		Invoke ("StopRage", 1.5f);
 		numShapesAlive--;
 		// E.g. 3 of 4 shapes alive gives 75.
-		float val = ((float)(numShapesAlive) / (float)(totalShapes)) * 100;
+		float val = ((float)numShapesAlive / totalShapes) * 100;
 		HealthbarScript.Instance.setHealth (val);
 
 		if (numShapesAlive <= 0) {

@@ -105,7 +105,7 @@ public class ExoShapes : MonoBehaviour, IExoShape {
 		for(int i=0; i<numPositions; i++){
 			// Shapes sit at equal angles around the ring: with 8 positions each step is 45
 			// degrees.
-			float t = (float)i/(float)numPositions;
+			float t = (float)i/numPositions;
 
 			float angle = t*Mathf.PI*2.0f;
 			float r = transform.localScale.x/2;

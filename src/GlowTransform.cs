@@ -15,8 +15,8 @@ public class GlowTransform : MonoBehaviour {
     }
 
     void Start () {
-        originalPos = (Vector2)transform.localPosition;
-        originalScale = (Vector2)transform.localScale;
+        originalPos = transform.localPosition;
+        originalScale = transform.localScale;
     }
 
     public void SetColor(Color color)

@@ -105,14 +105,13 @@ public class Lobby : MonoBehaviour {
     }
     void CreatePlayer(InputDevice device, ControllerInputSettings controllerInputSettings, KeyboardInputSettings keyboardInputSettings)
     {
-        Transform player = (Transform)Instantiate(playersPrefab);
+        Transform player = Instantiate(playersPrefab);
         player.parent = playersParent;
 
         Controls controls = player.gameObject.GetComponent<Controls>();
         controls.device = device;
         controls.controllerInput = defaultControllerInput;
         controls.keyboardInput = keyboardInputSettings;
-        Motion motion = player.gameObject.GetComponent<Motion>();
 
         player.SendMessage("Joined", nextPlayerIdx, SendMessageOptions.DontRequireReceiver);
         // Selectors are filled in join order; more joins than selectors overrun the array.
@@ -152,7 +151,7 @@ public class Lobby : MonoBehaviour {
             }
         }
         
-        return takenKeyboardInput != null; ;
+        return takenKeyboardInput != null;
     }
 
     bool HandleJoins()

@@ -75,7 +75,7 @@ public class Orbit : MonoBehaviour, IOrbit {
 	}
 
 	public void AddWeapon(GameObject weaponPrefab, float offsetInDegrees) {
-		GameObject weaponObject = Instantiate(weaponPrefab) as GameObject;
+		GameObject weaponObject = Instantiate(weaponPrefab);
 
 		var weapon = weaponObject.GetComponent<IWeapon>();
 		if (weapon == null)

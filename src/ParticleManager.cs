@@ -76,11 +76,11 @@ public class ParticleManager : MonoBehaviour
 
 	public void PlayerKilled(Vector3 position)
 	{
-		GameObject o = (GameObject)Instantiate(playerDestroy, position, Quaternion.identity);
+		Instantiate(playerDestroy, position, Quaternion.identity);
 	}
 	public void EnemyKilled(Vector3 position)
 	{
-		GameObject o = (GameObject)Instantiate(enemyKilled, position, Quaternion.identity);
+		Instantiate(enemyKilled, position, Quaternion.identity);
 	}
 
 	public void Update () {  

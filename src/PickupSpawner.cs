@@ -31,13 +31,13 @@ public class PickupSpawner : MonoBehaviour {
 		pos.x *= Random.Range(minHorz, maxHorz);
 		pos.y *= Random.Range(minVert, maxVert);
 		
-		GameObject pickup = Instantiate(pickupPrefab) as GameObject;
+		GameObject pickup = Instantiate(pickupPrefab);
 		pickup.transform.parent = transform;
 		pickup.transform.position = pos;
 
 		// Integer Random.Range excludes Length, so any content prefab can be chosen; an empty
 		// array would fail here.
-		GameObject content = Instantiate(pickupContentPrefabs[Random.Range(0, pickupContentPrefabs.Length)]) as GameObject;
+		GameObject content = Instantiate(pickupContentPrefabs[Random.Range(0, pickupContentPrefabs.Length)]);
         content.transform.parent = pickup.transform;
 
 		Gun s = content.GetComponent<Gun>();

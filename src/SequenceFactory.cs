@@ -34,7 +34,7 @@ public class SequenceFactory {
 	public static IState CreateShootOnceWithAll(IBoss boss){		
 		IState wait = new Wait(boss, 1);
 		IState shootOnceWithAll = new ShootOnceWillAllOrbits(boss, 5);
-		wait.Next(shootOnceWithAll);;
+		wait.Next(shootOnceWithAll);
 		return wait;
 	}	
 	

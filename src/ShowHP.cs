@@ -19,7 +19,7 @@ public class ShowHP : MonoBehaviour {
 		// indices.
 		playerHealth = PlayerManager.Instance.players;
 		for(int i = 0; i < playerHealth.Count; ++i){
-			HPArray newHPArray = (GameObject.Instantiate(hpArray) as GameObject).GetComponent<HPArray>();
+			HPArray newHPArray = GameObject.Instantiate(hpArray).GetComponent<HPArray>();
 			newHPArray.health = playerHealth[i];
 			newHPArray.Init();
 			hpArrays.Add(newHPArray);

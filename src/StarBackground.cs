@@ -17,7 +17,7 @@ public class StarBackground : MonoBehaviour {
 		for(int i = 0; i < starCount; ++i){
 			Star star = new Star();
 		
-			star.transform = (Instantiate(starPrefab) as GameObject).transform;
+			star.transform = Instantiate(starPrefab).transform;
 		
 			star.transform.parent = this.transform;
 			// Stars are spread on a shell between minDistance and maxDistance around this object.
