@@ -13,7 +13,7 @@ public class HealthHittable : MonoBehaviour, IHitable
         health.OnDeath += OnDeath;
     }
 
-    public void Hit(BulletColor color, float damage, Vector3 dir)
+    public void Hit(BulletColor color, float damage, Vector3 bulletPos)
     {
         // Hits on dead targets are ignored, so death effects play once per death.
         if (health.IsAlive)
@@ -29,7 +29,7 @@ public class HealthHittable : MonoBehaviour, IHitable
             {
                 CameraShake.Instance.Shake(0.19f, 0.09f);
             }
-            ParticleManager.Instance().PlayerHit(this.transform.position, this.transform.position - dir);
+            ParticleManager.Instance().PlayerHit(this.transform.position, this.transform.position - bulletPos);
         }
     }
 
